@@ -79,7 +79,7 @@ namespace GameStateManagementSample
 
         void creditsMenuEntry_Selected(object sender, PlayerIndexEventArgs e)
         {
-            ScreenManager.AddScreen(new MazeGame.CreditsScreen(), null);
+            ScreenManager.AddScreen(new CreditsScreen(), null);
         }
 
 

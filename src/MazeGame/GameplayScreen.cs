@@ -13,22 +13,15 @@ using GameStateManagementSample;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
 using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Modules;
 using SynapseGaming.LightingSystem.Lights;
 using BEPUphysics;
 using BEPUphysics.Collidables;
 using BEPUphysics.Collidables.MobileCollidables;
-using BEPUphysics.Materials;
 using BEPUphysics.NarrowPhaseSystems.Pairs;
-using BEPUphysics.MathExtensions;
 using BEPUphysics.CollisionTests;
-using BEPUphysics.Paths.PathFollowing;
-using BEPUphysics.CollisionRuleManagement;
 using DPSF;
 using DPSF.ParticleSystems;
 using System.Linq;
-using SynapseGaming.LightingSystem.Culling;
-using SynapseGaming.LightingSystem.Rendering.Modules;
 #endregion
 
 namespace MazeGame

@@ -5,18 +5,10 @@ using SynapseGaming.LightingSystem.Rendering;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using BEPUphysics;
-using BEPUphysics.Entities.Prefabs;
 using BEPUphysics.Entities;
-using BEPUphysics.CollisionShapes.ConvexShapes;
-using BEPUphysics.CollisionRuleManagement;
-using BEPUphysics.BroadPhaseEntries.MobileCollidables;
-using BEPUphysics.BroadPhaseEntries;
 using Microsoft.Xna.Framework.Input;
-using BEPUphysics.MathExtensions;
-using BEPUphysics.CollisionShapes;
 using Microsoft.Xna.Framework.Media;
 using MazeGame.GameComponents;
-using MazeGame.ModelComponents;
 
 
 namespace MazeGame

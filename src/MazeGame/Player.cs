@@ -6,11 +6,8 @@ using Microsoft.Xna.Framework.Graphics;
 using SynapseGaming.LightingSystem.Rendering;
 using Microsoft.Xna.Framework;
 using BEPUphysics.Entities;
-using BEPUphysics.Entities.Prefabs;
 using BEPUphysics;
-using BEPUphysics.CollisionShapes.ConvexShapes;
 using Microsoft.Xna.Framework.Input;
-using BEPUphysics.MathExtensions;
 
 using SynapseGaming.LightingSystem.Core;
 
@@ -410,10 +407,8 @@ namespace MazeGame
         }
         else
         {
-                        // With no save file, only level 0 starts unlocked. This loop runs through
-                        // NumberOfLevels inclusive, so it creates one more entry than the
-                        // file-load path.
-                        for (colorOffset = 0; colorOffset <= NumberOfLevels; colorOffset++)
+                        // With no save file, only level 0 starts unlocked.
+                        for (colorOffset = 0; colorOffset < NumberOfLevels; colorOffset++)
                         {
                             if (colorOffset == 0)
                             {

@@ -3,7 +3,6 @@ using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
 using Microsoft.Xna.Framework.Graphics;
 using GameStateManagement;
-using BEPUphysics.Entities.Prefabs;
 using BEPUphysics.Collidables.MobileCollidables;
 using BEPUphysics.Entities;
 
