@@ -338,9 +338,10 @@ namespace GameStateManagement
         /// </summary>
         public void RemoveScreen(GameScreen screen)
         {
-            // Unload is only called once screens can have been activated.
+            // Deactivate and Unload are only called once screens can have been activated.
             if (isInitialized)
             {
+                screen.Deactivate();
                 screen.Unload();
             }
 

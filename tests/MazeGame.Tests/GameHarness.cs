@@ -54,14 +54,22 @@ namespace MazeGame.Tests
         static void ResetStatics()
         {
             Guide.IsTrialMode = true;
-            foreach (Type type in new[] { typeof(TextureManager), typeof(MusicManager), typeof(Player) })
+            ResetStatics(typeof(TextureManager), typeof(MusicManager), typeof(Player));
+            Player.SaveDevice = null;
+        }
+
+        /// <summary>
+        /// Clears the private statics of the given types.
+        /// </summary>
+        public static void ResetStatics(params Type[] types)
+        {
+            foreach (Type type in types)
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => !f.IsLiteral))
                 {
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
                 }
             }
-            Player.SaveDevice = null;
         }
 
         #endregion

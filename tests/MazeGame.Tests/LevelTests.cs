@@ -18,7 +18,7 @@ namespace MazeGame.Tests
         /// <summary>
         /// Chooses Play Game on the main menu and waits for level 1 to load.
         /// </summary>
-        static GameplayScreen PlayGame(GameHarness harness)
+        internal static GameplayScreen PlayGame(GameHarness harness)
         {
             TestScene.Install();
             harness.ShowMainMenu();
@@ -26,14 +26,14 @@ namespace MazeGame.Tests
             return WaitForLevel(harness);
         }
 
-        static GameplayScreen WaitForLevel(GameHarness harness)
+        internal static GameplayScreen WaitForLevel(GameHarness harness)
         {
             harness.StepUntil(() => harness.Top is GameplayScreen && GameHarness.Private<bool>(harness.Top, "loadingComplete"));
             harness.Step();
             return (GameplayScreen)harness.Top;
         }
 
-        static LevelBase Level(GameplayScreen screen)
+        internal static LevelBase Level(GameplayScreen screen)
         {
             return GameHarness.Private<LevelBase>(screen, "m_CurrentLevel");
         }
@@ -42,7 +42,7 @@ namespace MazeGame.Tests
         /// Puts the robot on a spot and lets the game run two frames: contacts are raised after
         /// the level's own update in a frame, so the level sees their effect in the next.
         /// </summary>
-        static void MoveRobot(GameHarness harness, LevelBase level, Vector3 position)
+        internal static void MoveRobot(GameHarness harness, LevelBase level, Vector3 position)
         {
             level.Robot.RobotWorldMatrix = Matrix.CreateTranslation(position);
             harness.Step(2);
