@@ -24,11 +24,11 @@ namespace BEPUPlugin
         #region Init
 
         /// <summary>
-        /// Creates the move around an entity, or around a new entity of mass 1 when none is given.
+        /// Creates the move around a new entity.
         /// </summary>
-        public BEPUCollisionMove(Entity physicsEntity = null)
+        public BEPUCollisionMove()
         {
-            PhysicsComponent = new BEPUPhysicsComponent(physicsEntity ?? new Entity());
+            PhysicsComponent = new BEPUPhysicsComponent(new Entity());
         }
 
         #endregion
@@ -114,16 +114,6 @@ namespace BEPUPlugin
             foreach (SceneObject sceneObject in GetBodies())
             {
                 BoundingBox box = sceneObject.WorldBoundingBox;
-                if (length <= 0f)
-                {
-                    if (box.Contains(from) != ContainmentType.Disjoint)
-                    {
-                        hits.Add(new KeyValuePair<float, RayCollisionPoint>(0f, new RayCollisionPoint(sceneObject, from)));
-                    }
-
-                    continue;
-                }
-
                 Ray ray = new Ray(from, segment / length);
                 float? distance = box.Intersects(ray);
                 if (distance.HasValue && distance.Value <= length)

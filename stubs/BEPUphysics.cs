@@ -1,10 +1,9 @@
 // Stand-in for BEPUphysics, the physics engine the game was written for. Plain: an Entity is a
-// transform, a velocity and a mass with a contact event; there is no solver, no gravity and no
+// transform and a velocity (mass 1) with a contact event; there is no solver, no gravity and no
 // collision response. Contacts are detected and raised by BEPUPlugin.BEPUPhysicsManager. Only the
 // types and members the game's code calls are here.
 
 using System.Threading;
-using BEPUphysics.Collidables;
 using BEPUphysics.Collidables.Events;
 using BEPUphysics.Collidables.MobileCollidables;
 using BEPUphysics.CollisionTests;
@@ -14,16 +13,15 @@ using Microsoft.Xna.Framework;
 namespace BEPUphysics.Entities
 {
     /// <summary>
-    /// A physics body: a world transform, a linear velocity and a mass.
+    /// A physics body of mass 1: a world transform and a linear velocity.
     /// </summary>
     public class Entity
     {
         #region Fields
 
-        private static int s_NextId;
+        private static int m_NextId;
 
         private Matrix m_WorldTransform = Matrix.Identity;
-        private readonly float m_Mass;
         private readonly int m_Id;
 
         #endregion
@@ -34,18 +32,9 @@ namespace BEPUphysics.Entities
         /// Creates an entity of mass 1 at the origin.
         /// </summary>
         public Entity()
-            : this(1f)
         {
-        }
-
-        /// <summary>
-        /// Creates an entity of the given mass at the origin.
-        /// </summary>
-        public Entity(float mass)
-        {
-            m_Mass = mass;
-            m_Id = Interlocked.Increment(ref s_NextId);
-            CollisionInformation = new EntityCollidable(this);
+            m_Id = Interlocked.Increment(ref m_NextId);
+            CollisionInformation = new EntityCollidable();
         }
 
         #endregion
@@ -56,14 +45,6 @@ namespace BEPUphysics.Entities
         /// Any object the game attaches to the entity.
         /// </summary>
         public object Tag { get; set; }
-
-        /// <summary>
-        /// The entity's mass; impulses change the velocity by impulse / mass.
-        /// </summary>
-        public float Mass
-        {
-            get { return m_Mass; }
-        }
 
         /// <summary>
         /// The entity's velocity in units per second.
@@ -133,12 +114,12 @@ namespace BEPUphysics.Entities
         #region Methods
 
         /// <summary>
-        /// Changes the linear velocity by impulse / mass. The position is ignored: there is no
-        /// angular motion.
+        /// Changes the linear velocity by impulse / mass (1). The position is ignored: there is
+        /// no angular motion.
         /// </summary>
         public void ApplyImpulse(ref Vector3 position, ref Vector3 impulse)
         {
-            LinearVelocity += impulse / m_Mass;
+            LinearVelocity += impulse;
         }
 
         #endregion
@@ -164,20 +145,14 @@ namespace BEPUphysics.Collidables.MobileCollidables
     {
         #region Init
 
-        internal EntityCollidable(Entities.Entity entity)
+        internal EntityCollidable()
         {
-            Entity = entity;
             Events = new ContactEventManager<EntityCollidable>(this);
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// The entity this collidable belongs to.
-        /// </summary>
-        public Entities.Entity Entity { get; private set; }
 
         /// <summary>
         /// The collidable's contact events.

@@ -3,7 +3,6 @@
 // particles are property bags. Only the types and members the game's code calls are here.
 
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -184,18 +183,15 @@ namespace DPSF
     }
 
     /// <summary>
-    /// Keeps the particle systems of a scene.
+    /// Takes the particle systems of a scene.
     /// </summary>
     public class ParticleSystemManager
     {
-        private readonly List<DefaultTexturedQuadParticleSystem> m_ParticleSystems = new List<DefaultTexturedQuadParticleSystem>();
-
         /// <summary>
-        /// Adds a particle system.
+        /// Adds a particle system. Nothing is drawn, so nothing is kept.
         /// </summary>
         public void AddParticleSystem(DefaultTexturedQuadParticleSystem particleSystem)
         {
-            m_ParticleSystems.Add(particleSystem);
         }
     }
 
@@ -208,7 +204,7 @@ namespace DPSF
     /// </summary>
     public static class DPSFHelper
     {
-        private static readonly Random s_Random = new Random();
+        private static readonly Random m_Random = new Random();
 
         /// <summary>
         /// A vector with each component picked at random between the two vectors' components.
@@ -216,9 +212,9 @@ namespace DPSF
         public static Vector3 RandomVectorBetweenTwoVectors(Vector3 min, Vector3 max)
         {
             return new Vector3(
-                MathHelper.Lerp(min.X, max.X, (float)s_Random.NextDouble()),
-                MathHelper.Lerp(min.Y, max.Y, (float)s_Random.NextDouble()),
-                MathHelper.Lerp(min.Z, max.Z, (float)s_Random.NextDouble()));
+                MathHelper.Lerp(min.X, max.X, (float)m_Random.NextDouble()),
+                MathHelper.Lerp(min.Y, max.Y, (float)m_Random.NextDouble()),
+                MathHelper.Lerp(min.Z, max.Z, (float)m_Random.NextDouble()));
         }
 
         /// <summary>
@@ -226,7 +222,7 @@ namespace DPSF
         /// </summary>
         public static Color RandomColor()
         {
-            return new Color(s_Random.Next(256), s_Random.Next(256), s_Random.Next(256));
+            return new Color(m_Random.Next(256), m_Random.Next(256), m_Random.Next(256));
         }
     }
 

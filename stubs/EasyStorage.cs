@@ -24,15 +24,12 @@ namespace EasyStorage
     /// </summary>
     public static class EasyStorageSettings
     {
-        private static Language[] s_SupportedLanguages = new Language[] { Language.English };
-
         /// <summary>
-        /// Sets the languages for storage messages. No messages are shown here, so this is only
-        /// recorded.
+        /// Sets the languages for storage messages. No messages are shown here, so this does
+        /// nothing.
         /// </summary>
         public static void SetSupportedLanguages(params Language[] languages)
         {
-            s_SupportedLanguages = languages;
         }
     }
 
@@ -108,7 +105,7 @@ namespace EasyStorage
         /// </summary>
         public const string RootDirectoryVariable = "MAZEGAME_SAVE_DIR";
 
-        private static string s_RootDirectory;
+        private static string m_RootDirectory;
 
         #endregion
 
@@ -157,9 +154,9 @@ namespace EasyStorage
         {
             get
             {
-                if (!string.IsNullOrEmpty(s_RootDirectory))
+                if (!string.IsNullOrEmpty(m_RootDirectory))
                 {
-                    return s_RootDirectory;
+                    return m_RootDirectory;
                 }
 
                 string fromEnvironment = Environment.GetEnvironmentVariable(RootDirectoryVariable);
@@ -176,7 +173,7 @@ namespace EasyStorage
 
                 return Path.Combine(userData, "MazeGame");
             }
-            set { s_RootDirectory = value; }
+            set { m_RootDirectory = value; }
         }
 
         /// <summary>

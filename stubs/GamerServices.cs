@@ -4,7 +4,6 @@
 // game's code calls are here.
 
 using System;
-using Microsoft.Xna.Framework;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {

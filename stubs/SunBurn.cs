@@ -102,12 +102,6 @@ namespace SynapseGaming.LightingSystem.Core
     /// </summary>
     public abstract class SceneEntity : ISceneEntity
     {
-        #region Fields
-
-        private Matrix m_World = Matrix.Identity;
-
-        #endregion
-
         #region Properties
 
         /// <summary>
@@ -118,11 +112,7 @@ namespace SynapseGaming.LightingSystem.Core
         /// <summary>
         /// The entity's world transform.
         /// </summary>
-        public virtual Matrix World
-        {
-            get { return m_World; }
-            set { m_World = value; }
-        }
+        public abstract Matrix World { get; set; }
 
         #endregion
     }
@@ -137,12 +127,12 @@ namespace SynapseGaming.LightingSystem.Core
         /// <summary>
         /// The scene's objects.
         /// </summary>
-        public List<SceneObject> Objects { get; set; } = new List<SceneObject>();
+        public List<SceneObject> Objects { get; } = new List<SceneObject>();
 
         /// <summary>
         /// The scene's lights.
         /// </summary>
-        public List<BaseLight> Lights { get; set; } = new List<BaseLight>();
+        public List<BaseLight> Lights { get; } = new List<BaseLight>();
 
         #endregion
     }
@@ -344,8 +334,8 @@ namespace SynapseGaming.LightingSystem.Core
         }
 
         /// <summary>
-        /// Returns the first added manager of type T. When there is none it throws if required,
-        /// otherwise returns null.
+        /// Returns the first added manager of type T, or null when there is none. The flag is not
+        /// used.
         /// </summary>
         public T GetManager<T>(bool required) where T : class
         {
@@ -356,11 +346,6 @@ namespace SynapseGaming.LightingSystem.Core
                 {
                     return found;
                 }
-            }
-
-            if (required)
-            {
-                throw new InvalidOperationException("No manager of type " + typeof(T).Name + " was added.");
             }
 
             return null;
@@ -611,19 +596,13 @@ namespace SynapseGaming.LightingSystem.Rendering
         }
 
         /// <summary>
-        /// The collision move. Attaching one hands it the object's current World; detaching
-        /// keeps the move's last transform.
+        /// The collision move. Attaching one hands it the object's current World.
         /// </summary>
         public ICollisionMove CollisionMove
         {
             get { return m_CollisionMove; }
             set
             {
-                if (m_CollisionMove != null)
-                {
-                    m_World = m_CollisionMove.World;
-                }
-
                 m_CollisionMove = value;
                 if (m_CollisionMove != null)
                 {

@@ -73,7 +73,6 @@ namespace GameStateManagement
         public float TransitionPosition
         {
             get { return m_TransitionPosition; }
-            protected set { m_TransitionPosition = value; }
         }
 
         /// <summary>
@@ -90,7 +89,6 @@ namespace GameStateManagement
         public ScreenState ScreenState
         {
             get { return m_ScreenState; }
-            protected set { m_ScreenState = value; }
         }
 
         /// <summary>
@@ -140,7 +138,6 @@ namespace GameStateManagement
         public GestureType EnabledGestures
         {
             get { return m_EnabledGestures; }
-            protected set { m_EnabledGestures = value; }
         }
 
         #endregion

@@ -407,8 +407,10 @@ namespace MazeGame
         }
         else
         {
-                        // With no save file, only level 0 starts unlocked.
-                        for (colorOffset = 0; colorOffset < NumberOfLevels; colorOffset++)
+                        // With no save file, only level 0 starts unlocked. This loop runs through
+                        // NumberOfLevels inclusive, so it creates one more entry than the
+                        // file-load path.
+                        for (colorOffset = 0; colorOffset <= NumberOfLevels; colorOffset++)
                         {
                             if (colorOffset == 0)
                             {

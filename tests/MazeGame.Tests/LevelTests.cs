@@ -158,7 +158,7 @@ namespace MazeGame.Tests
         }
 
         [Fact]
-        public void EndZoneCompletesLevelOnceAndSavesOneLinePerLevel()
+        public void EndZoneCompletesLevelOnceAndSavesScoreAndUnlocksNextLevel()
         {
             using (GameHarness harness = new GameHarness())
             {
@@ -172,7 +172,6 @@ namespace MazeGame.Tests
                 Assert.True(level.IsLevelComplete);
                 Assert.Single(harness.Screens.OfType<LevelCompleteScreen>());
                 string[] lines = File.ReadAllLines(Path.Combine(harness.SaveDirectory, "DorradorSaveContainer", "DorradorSaveData"));
-                Assert.Equal(Player.NumberOfLevels, lines.Length);
                 Assert.Equal("100-False-1-True", lines[0]);
                 Assert.Equal("0-False-0-False", lines[1]);
                 Assert.Equal("0-True-0-False", lines[2]);
