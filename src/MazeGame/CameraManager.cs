@@ -77,11 +77,15 @@ namespace MazeGame
             m_Cameras.Add(m_RotatingCamera);
             m_CamerasIndex = 0;
 
-            // Any other starting type leaves no current camera, and every call that goes through
-            // it would then fail.
-            if (StartingCamera == CameraType.BehindPlayer)
+            // A fixed camera needs a look-at point and position, so a fixed start begins behind
+            // the player until SwitchToFixedCamera is called.
+            if (StartingCamera == CameraType.BehindPlayer || StartingCamera == CameraType.Fixed)
             {
                 m_CurrentCamera = m_BehindPlayerCamera;
+            }
+            else if (StartingCamera == CameraType.AbovePlayer)
+            {
+                m_CurrentCamera = m_OverheadCamera;
             }
             else if (StartingCamera == CameraType.Rotating)
             {
@@ -205,15 +209,17 @@ namespace MazeGame
         /// <param name="objectToRotateAround"></param>
         public void SetRotatingCameraFocus(Matrix objectToRotateAround)
         {
-            // Replacing the instance doesn't change m_Cameras or the current camera, which still
-            // hold the old rotating camera until the next switch.
+            // The toggle list takes the new instance; the current camera keeps the old one until
+            // the next switch.
+            int index = m_Cameras.IndexOf(m_RotatingCamera);
             m_RotatingCamera = new RotatingCamera(objectToRotateAround);
+            m_Cameras[index] = m_RotatingCamera;
         }
 
         public void SetPlayerCameraFocus(Matrix playerMatrix)
         {
-            // Like the rotating camera, the toggle list and any current reference still point to
-            // the previous instance.
+            // The toggle list and any current reference still point to the previous instance,
+            // which follows the player matrix given to each update all the same.
             m_BehindPlayerCamera = new BehindPlayerCamera(playerMatrix);
         }
     }

@@ -14,8 +14,8 @@ namespace MazeGame
         public bool IsActive { get; private set; }
 
         /// <summary>
-        /// TransitionTime is a number of UpdatePosition calls; zero would divide by zero and fill
-        /// the step with infinities.
+        /// TransitionTime is a number of UpdatePosition calls; with zero the camera stays at the
+        /// start.
         /// </summary>
         public CameraTransition(int TransitionTime, Vector3 CameraStartPosition, Vector3 CameraEndPosition)
         {
@@ -32,12 +32,12 @@ namespace MazeGame
 
         public Vector3 UpdatePosition()
         {
-            // Moves only while all three axes still have positive distance left. If the end is not
-            // above the start on every axis, it finishes at once without moving.
-            if (m_DistanceToDestination.X > 0 && m_DistanceToDestination.Y > 0 && m_DistanceToDestination.Z > 0)
+            // Moves once per remaining step of the transition time, whichever way the end lies.
+            if (m_TransitionTime > 0)
             {
                 m_CameraCurrentPosition -= m_MovementAmount;
                 m_DistanceToDestination -= m_MovementAmount;
+                m_TransitionTime--;
             }
             else
             {

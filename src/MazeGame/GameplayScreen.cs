@@ -190,6 +190,9 @@ namespace MazeGame
             // Keeps the load time from being seen as one long frame by the first Update.
             ScreenManager.Game.ResetElapsedTime();
 
+            // Draw can run before the first Update once the flag is set, so it needs a view ready.
+            m_View = cam1.GetViewMatrix();
+            m_Projection = cam1.GetProjectionMatrix(ScreenManager);
             loadingComplete = true;
         }
         /// <summary>

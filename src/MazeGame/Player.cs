@@ -407,10 +407,9 @@ namespace MazeGame
         }
         else
         {
-                        // With no save file, only level 0 starts unlocked. This loop runs through
-                        // NumberOfLevels inclusive, so it creates one more entry than the
-                        // file-load path.
-                        for (colorOffset = 0; colorOffset <= NumberOfLevels; colorOffset++)
+                        // With no save file, only level 0 starts unlocked, with the same entries
+                        // as the file-load path.
+                        for (colorOffset = 0; colorOffset < NumberOfLevels; colorOffset++)
                         {
                             if (colorOffset == 0)
                             {
@@ -432,6 +431,11 @@ namespace MazeGame
             }
             catch
             {
+                // Entries parsed before the failure are dropped, so the defaults start afresh.
+                LevelHighScores.Clear();
+                LevelLockStates.Clear();
+                LevelPlayedAmounts.Clear();
+                SecretsUnlocked.Clear();
                 for (colorOffset = 0; colorOffset < NumberOfLevels; colorOffset++)
                 {
                     if (colorOffset == 0)

@@ -34,6 +34,56 @@ namespace MazeGame.Tests
             Assert.Same(behind, manager.CurrentCamera);
         }
 
+        /// <summary>
+        /// An overhead start begins overhead; a fixed start, having no view yet, begins behind the
+        /// player.
+        /// </summary>
+        [Theory]
+        [InlineData(CameraType.AbovePlayer, CameraType.AbovePlayer)]
+        [InlineData(CameraType.Fixed, CameraType.BehindPlayer)]
+        public void Constructor_StartsWithACurrentCameraForEveryType(CameraType startingCamera, CameraType expected)
+        {
+            CameraManager manager = new CameraManager(Matrix.Identity, startingCamera);
+
+            Assert.Equal(expected, Current(manager));
+        }
+
+        /// <summary>
+        /// After a new focus, toggling to the rotating camera circles the new object.
+        /// </summary>
+        [Fact]
+        public void SetRotatingCameraFocus_ToggleReachesCameraAroundNewFocus()
+        {
+            CameraManager manager = CreateManager();
+            Matrix focus = Matrix.CreateTranslation(500, 0, 0);
+            manager.SetRotatingCameraFocus(focus);
+
+            manager.ToggleCurrentCamera();
+            manager.ToggleCurrentCamera();
+
+            Assert.Equal(new RotatingCamera(focus).GetCameraPosition(), manager.GetCameraPosition());
+        }
+
+        /// <summary>
+        /// A transition to a point lower on some axes moves a step per update, reaches the end
+        /// after the transition time and then finishes.
+        /// </summary>
+        [Fact]
+        public void CameraTransition_ReachesEndBelowStartThenFinishes()
+        {
+            Vector3 end = new Vector3(10, -5, 0);
+            CameraTransition transition = new CameraTransition(5, Vector3.Zero, end);
+
+            Assert.Equal(new Vector3(2, -1, 0), transition.UpdatePosition());
+            for (int i = 0; i < 4; i++)
+            {
+                transition.UpdatePosition();
+            }
+            Assert.True(transition.IsActive);
+            Assert.True(Vector3.Distance(end, transition.UpdatePosition()) < 0.001f);
+            Assert.False(transition.IsActive);
+        }
+
         [Fact]
         public void PauseThenPlay_ShowsRotatingThenRestoresPreviousCamera()
         {

@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using EasyStorage;
 using Xunit;
 
@@ -21,11 +23,18 @@ namespace MazeGame.Tests
         }
 
         /// <summary>
-        /// A ready device holding no file, so LoadHighScores takes its "new player" path: level 0
-        /// unlocked, the rest locked.
+        /// A ready device holding the given save file text, or no file when that is null, so
+        /// LoadHighScores takes its "new player" path: level 0 unlocked, the rest locked.
         /// </summary>
-        sealed class EmptySaveDevice : IAsyncSaveDevice
+        sealed class MemorySaveDevice : IAsyncSaveDevice
         {
+            string m_Contents;
+
+            public MemorySaveDevice(string contents)
+            {
+                m_Contents = contents;
+            }
+
             public bool IsReady
             {
                 get { return true; }
@@ -33,12 +42,12 @@ namespace MazeGame.Tests
 
             public bool FileExists(string containerName, string fileName)
             {
-                return false;
+                return m_Contents != null;
             }
 
             public void Load(string containerName, string fileName, FileAction loadAction)
             {
-                throw new InvalidOperationException("no file");
+                loadAction(new MemoryStream(Encoding.UTF8.GetBytes(m_Contents)));
             }
 
             public void SaveAsync(string containerName, string fileName, FileAction saveAction)
@@ -117,6 +126,25 @@ namespace MazeGame.Tests
 
         #endregion
 
+        #region Loading
+
+        /// <summary>
+        /// A malformed line after a good one makes the whole load fall back to the new player
+        /// defaults.
+        /// </summary>
+        [Fact]
+        public void LoadHighScores_MalformedLineFallsBackToDefaults()
+        {
+            Player.SaveDevice = new MemorySaveDevice("100-False-1-True\nbroken\n");
+
+            Player.LoadHighScores();
+
+            Assert.Equal(0, Player.GetLevelHighScore("Level0HighScore"));
+            Assert.Equal(0, Player.GetTimesLeveldPlayed("Level0PlayedAmount"));
+        }
+
+        #endregion
+
         #region Unlocks and secrets
 
         /// <summary>
@@ -133,7 +161,7 @@ namespace MazeGame.Tests
         {
             if (loadNewPlayer)
             {
-                Player.SaveDevice = new EmptySaveDevice();
+                Player.SaveDevice = new MemorySaveDevice(null);
                 Player.LoadHighScores();
             }
 
