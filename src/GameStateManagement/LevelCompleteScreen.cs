@@ -171,7 +171,6 @@ namespace GameStateManagement
                 //Draw all the JUNK
                 int gradientWidth = 576;
                 int gradientHeight = 450;
-                Vector2 gradientPosition = new Vector2((viewport.Width / 2) - (gradientWidth / 2), (viewport.Height / 2) - (gradientHeight / 2));
                 // A 576x450 panel, centred horizontally and raised 80 px above the vertical
                 // centre.
                 spriteBatch.Draw(gradientTexture, new Rectangle(this.ScreenManager.GraphicsDevice.Viewport.Width / 2 - gradientWidth / 2 , this.ScreenManager.GraphicsDevice.Viewport.Height / 2 - gradientHeight / 2 - 80, gradientWidth, gradientHeight), Color.White);

@@ -190,8 +190,6 @@ namespace GameStateManagement
 
                 int width = 576;
                 int height = 450;
-                Vector2 titlePosition = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width / 2 - width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2 - height / 2);
-
                 // The same 576x450 panel as the pause menu, centred and raised 80 pixels.
                 spriteBatch.Draw(gradientTexture, new Rectangle(ScreenManager.GraphicsDevice.Viewport.Width / 2 - width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2 - height / 2 - 80, width, height), Color.White);
 

@@ -150,8 +150,6 @@ namespace GameStateManagementSample
                 // viewport and 120×30 text give (580, 640).
                 Vector2 textPosition = new Vector2(viewportSize.X / 2f - textSize.X / 2f, viewportSize.Y - textSize.Y - 50);
 
-                Color color = Color.White * TransitionAlpha;
-
                 int extraX = 100;
                 int extraY = 60;
 

@@ -111,9 +111,6 @@ namespace GameStateManagementSample
             Color color = isSelected ? Color.Black : Color.White;
 
             // Draw text, centered on the middle of each line.
-            double time = gameTime.TotalGameTime.TotalSeconds;
-
-            float pulsate = (float)Math.Sin(time * 6) + 1;
             float scale = 1;
 
             color *= screen.TransitionAlpha;

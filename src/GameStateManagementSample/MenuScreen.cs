@@ -156,19 +156,17 @@ namespace GameStateManagementSample
             // If we pass a null controlling player, the InputState helper returns to
             // us which player actually provided the input. We pass that through to
             // OnSelectEntry and OnCancel, so they can tell which player triggered them.
-            PlayerIndex playerIndex2;
-
             // Select is checked first, so if select and cancel arrive in the same frame, only the
             // select is handled.
-            if (menuSelect.Evaluate(input, ControllingPlayer, out playerIndex2))
+            if (menuSelect.Evaluate(input, ControllingPlayer, out pindex))
             {
                 // This indexes menuEntries[selectedEntry], so there must be at least one entry by
                 // the time select is pressed.
-                OnSelectEntry(selectedEntry, playerIndex2);
+                OnSelectEntry(selectedEntry, pindex);
             }
-            else if (menuCancel.Evaluate(input, ControllingPlayer, out playerIndex2))
+            else if (menuCancel.Evaluate(input, ControllingPlayer, out pindex))
             {
-                OnCancel(playerIndex2);
+                OnCancel(pindex);
             }
         }
 
@@ -212,11 +210,6 @@ namespace GameStateManagementSample
             {
                 if (IsVerticleMenu)
                 {
-                    // Make the menu slide into place during transitions, using a
-                    // power curve to make things look more interesting (this makes
-                    // the movement slow down as it nears the end).
-                    float transitionOffset = (float)Math.Pow(TransitionPosition, 2);
-
                     // start at Y = 200; each X value is generated per entry
                     Vector2 position = new Vector2(0f, 200f);
 
@@ -234,25 +227,25 @@ namespace GameStateManagementSample
                     // move left for the preceding menu entries
                     for (int i = selectedEntry - 1; i >= 0; i--)
                     {
-                        MenuEntry entry2 = (MenuEntry)menuEntries[i];
+                        MenuEntry precedingEntry = menuEntries[i];
 
                         // Each entry is placed relative to its already-placed right neighbour, so
                         // this loop must run downward from the selection.
-                        position.X = menuEntries[i + 1].Position.X - 200; ;
+                        position.X = menuEntries[i + 1].Position.X - 200;
 
-                        entry2.Position = position;
+                        precedingEntry.Position = position;
                     }
 
                     // move right for the following menu entries
                     for (int i = selectedEntry + 1; i <= MenuEntries.Count - 1; i++)
                     {
-                        MenuEntry entry2 = (MenuEntry)menuEntries[i];
+                        MenuEntry followingEntry = menuEntries[i];
 
                         // Each entry is placed relative to its already-placed left neighbour, so
                         // this loop must run upward.
                         position.X = menuEntries[i - 1].Position.X + 200;
 
-                        entry2.Position = position;
+                        followingEntry.Position = position;
                     }
                 }
                 else
@@ -275,10 +268,8 @@ namespace GameStateManagementSample
             // side padding. For example, at width 1280 with 5 entries: 110 + (1280 - 100 - 1250) /
             // 2 = 75, giving X = 75, 325, 575, 825, 1075. Integer division truncates toward zero.
             int NewHorizPosition = screenPaddingLeft + (ScreenManager.GraphicsDevice.Viewport.Width - screenPaddingRight - (EntryButtonWidth * HorizontalMenuElements + EntryButtonMargin * HorizontalMenuElements)) / 2;
-            int firstPlace = NewHorizPosition;
             int NewVerticlePosition = StationaryVerticalLocation;
 
-            int count = HorizontalMenuElements;
             // If there's only one element, set the attribute so it gets displayed
             // smack dab in the middle of the screen
 
@@ -286,19 +277,19 @@ namespace GameStateManagementSample
             {
                 // One entry is centred instead, nudged 20 pixels right. At width 1280 that is 640
                 // - 75 + 20 = 585.
-                MenuEntry entry2 = MenuEntries[0];
-                entry2.Position = new Vector2(
-                    (float)(ScreenManager.GraphicsDevice.Viewport.Width / 2 - EntryButtonWidth / 2 + 20),
-                    (float)NewVerticlePosition);
+                MenuEntry entry = MenuEntries[0];
+                entry.Position = new Vector2(
+                    ScreenManager.GraphicsDevice.Viewport.Width / 2 - EntryButtonWidth / 2 + 20,
+                    NewVerticlePosition);
             }
             else
             {
                 for (int i = 0; i <= (MenuEntries.Count - 1); i++)
                 {
-                    MenuEntry entry2 = MenuEntries[i];
-                    entry2.Position = new Vector2(
-                        (float)NewHorizPosition,
-                        (float)NewVerticlePosition);
+                    MenuEntry entry = MenuEntries[i];
+                    entry.Position = new Vector2(
+                        NewHorizPosition,
+                        NewVerticlePosition);
                     NewHorizPosition += (EntryButtonWidth + EntryButtonMargin);
                 }
             }
@@ -355,11 +346,11 @@ namespace GameStateManagementSample
                 int thisWidth = MenuEntries[i].GetWidth(this) + 100;
                 if (thisWidth > menuWidth)
                 {
-                    menuWidth = (int)thisWidth;
+                    menuWidth = thisWidth;
                 }
                 int thisHeight = MenuEntries[i].GetHeight(this) + 50;
 
-                menuHeight += (int)thisHeight;
+                menuHeight += thisHeight;
             }
 
             // Draw a background behind the selected entry
@@ -368,15 +359,15 @@ namespace GameStateManagementSample
                 // A 200x100 background is centred horizontally on the entry's text and vertically
                 // on its Y. For example, an entry at X = 585 that is 100 wide gives a rectangle
                 // starting at X = 535.
-                MenuEntry entry2 = MenuEntries[selectedEntry];
+                MenuEntry selectedMenuEntry = MenuEntries[selectedEntry];
                 int width = 200;
                 int height = 100;
                 // Drawn before the entries, so the entry text lands on top in SpriteBatch's
                 // default call order.
                 spriteBatch.Draw(m_MenuEntryBackground,
                     new Rectangle(
-                        Convert.ToInt32(entry2.Position.X - (width - entry2.GetWidth(this)) / 2),
-                        Convert.ToInt32(entry2.Position.Y - height / 2),
+                        Convert.ToInt32(selectedMenuEntry.Position.X - (width - selectedMenuEntry.GetWidth(this)) / 2),
+                        Convert.ToInt32(selectedMenuEntry.Position.Y - height / 2),
                         width,
                         height), // Dimensions of rectangle
                     Color.White);
@@ -402,7 +393,7 @@ namespace GameStateManagementSample
             // its 1.25 scale grows around that centre.
             Vector2 titleOrigin = font.MeasureString(menuTitle) / 2;
             // Multiplying by TransitionAlpha fades the title together with the screen.
-            Color titleColor = new Color(192, 192, 192) * TransitionAlpha;
+            Color titleColor = Color.Silver * TransitionAlpha;
             float titleScale = 1.25f;
 
             // Lifts the title by up to 100 pixels. The squared position eases the motion; for

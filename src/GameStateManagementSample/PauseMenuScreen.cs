@@ -199,8 +199,6 @@ namespace GameStateManagementSample
                     // its top-left is (352, 55).
                     int width = 576;
                     int height = 450;
-                    Vector2 titlePosition = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width / 2 - width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2 - height / 2);
-
                     spriteBatch.Draw(m_LevelInformationBackground, new Rectangle(ScreenManager.GraphicsDevice.Viewport.Width / 2 - width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2 - height / 2 - 80, width, height), Color.White);
 
                     MazeGame.TextWrapper wrapper = new MazeGame.TextWrapper(ScreenManager.SpriteBatch, ScreenManager.Font);
