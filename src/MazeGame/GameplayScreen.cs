@@ -171,12 +171,12 @@ namespace MazeGame
             });
             
             //create a camera
-            CameraManager cam1 = new CameraManager(m_CurrentLevel.LevelCenter, CameraType.BehindPlayer);
+            CameraManager cameraManager = new CameraManager(m_CurrentLevel.LevelCenter, CameraType.BehindPlayer);
             // The follow camera is focused on the robot's starting pose before it becomes the
             // active camera.
-            cam1.SetPlayerCameraFocus(m_CurrentLevel.Robot.RobotWorldMatrix);
+            cameraManager.SetPlayerCameraFocus(m_CurrentLevel.Robot.RobotWorldMatrix);
             
-            ScreenManager.CameraManager = cam1;
+            ScreenManager.CameraManager = cameraManager;
             m_CurrentLevel.UpdateLevelCommandCamera();
 
             //particle systems
@@ -191,8 +191,8 @@ namespace MazeGame
             ScreenManager.Game.ResetElapsedTime();
 
             // Draw can run before the first Update once the flag is set, so it needs a view ready.
-            m_View = cam1.GetViewMatrix();
-            m_Projection = cam1.GetProjectionMatrix(ScreenManager);
+            m_View = cameraManager.GetViewMatrix();
+            m_Projection = cameraManager.GetProjectionMatrix(ScreenManager);
             loadingComplete = true;
         }
         /// <summary>
@@ -212,8 +212,7 @@ namespace MazeGame
             {
                 // With a trial limit of 3, completing level 2 already gives 2 + 1 >= 3. The return
                 // means no level-complete screen and no next-level handler.
-                UpgradeScreen ups = new UpgradeScreen(false);
-                ScreenManager.AddScreen(ups, ControllingPlayer);
+                ScreenManager.AddScreen(new UpgradeScreen(false), ControllingPlayer);
                 return;
             }
 
@@ -464,9 +463,6 @@ namespace MazeGame
                 // for this frame
                 ScreenManager.sceneState.EndFrameRendering();
 
-                // create a world matrix for immediate drawing effects
-                Matrix identWorld = Matrix.CreateWorld(Vector3.Zero, Vector3.Forward, Vector3.Up);
-
                 // The HUD is drawn only while this screen is active, so any popup hides it.
                 if (!ScreenManager.sceneInterface.Editor.EditorAttached && ShowHud && IsActive)
                 {
@@ -610,10 +606,10 @@ namespace MazeGame
                     if (!firstMouseSample)
                     {
                         // Rotate by how far the mouse moved from the screen center since the last sample
-                        viewRotation.X += MathHelper.ToRadians((float)(centerX - currentMouseState.X) * rotationSpeed * 1.5f);
+                        viewRotation.X += MathHelper.ToRadians((centerX - currentMouseState.X) * rotationSpeed * 1.5f);
                         // The pixel offset is scaled by rotationSpeed * 1.5 and treated as degrees
                         // before conversion.
-                        viewRotation.Y -= MathHelper.ToRadians((float)(centerY - currentMouseState.Y) * rotationSpeed * 1.5f);
+                        viewRotation.Y -= MathHelper.ToRadians((centerY - currentMouseState.Y) * rotationSpeed * 1.5f);
                     }
                     else
                         firstMouseSample = false;

@@ -16,9 +16,9 @@ namespace MazeGame
     public class RotatingSun
     {
         DirectionalLight m_DirectionLight;
-        public RotatingSun(SynapseGaming.LightingSystem.Lights.BaseLight spotLight)
+        public RotatingSun(SynapseGaming.LightingSystem.Lights.BaseLight light)
         {
-            this.m_DirectionLight = spotLight as DirectionalLight;
+            this.m_DirectionLight = light as DirectionalLight;
         }
         public void Update()
         {

@@ -161,7 +161,7 @@ namespace MazeGame
         {
             //Load the scene from the disk.
             m_LevelScene =
-                (Scene)content.Load<Scene>(sceneName);
+                content.Load<Scene>(sceneName);
             m_ScreenManager = screenManager;
 
             //Submit the scene so that it can be rendered.
@@ -193,7 +193,7 @@ namespace MazeGame
             //what the current win condition is.  Typically the
             //end base is used, but some level's win conditions
             //are changed by other objects.
-            foreach (BaseLight l in lightList.OfType<BaseLight>())
+            foreach (BaseLight l in lightList)
             {
                 // If more than one light is named "EndLight", the last one found wins. If none is
                 // found, m_EndLight stays null and Update skips it.
@@ -217,46 +217,40 @@ namespace MazeGame
                 }
                 else if (s.Name == "GoldCoin")
                 {
-                    GoldCoin g = new GoldCoin(s, screenManager);
-                    m_GoldCoins.Add(g);
+                    m_GoldCoins.Add(new GoldCoin(s, screenManager));
                 }
                 else if (s.Name == "SilverCoin")
                 {
-                    SilverCoin g = new SilverCoin(s, screenManager);
-                    m_SilverCoins.Add(g);
+                    m_SilverCoins.Add(new SilverCoin(s, screenManager));
                 }
                 else if (s.Name == "BronzeCoin")
                 {
-                    BronzeCoin g = new BronzeCoin(s, screenManager);
-                    m_BronzeCoins.Add(g);
+                    m_BronzeCoins.Add(new BronzeCoin(s, screenManager));
                 }
 
                 else if (s.Name == "EnergyPickup")
                 {
-                    EnergyPickup g = new EnergyPickup(s, screenManager);
-                    m_EnergyPickups.Add(g);
+                    m_EnergyPickups.Add(new EnergyPickup(s, screenManager));
                 }
 
                 else if (s.Name == "Booster")
                 {
-                    Booster b = new Booster(s, screenManager);
-                    m_Boosters.Add(b);
+                    m_Boosters.Add(new Booster(s, screenManager));
                 }
                 else if (s.Name.Contains("TeleportInside"))
                 {
-                    // Teleporter names are split on '_' and str[1] picks the destination, so
+                    // Teleporter names are split on '_' and nameParts[1] picks the destination, so
                     // "TeleportInside_3" pairs with "TeleportDestination_3". A name without an
                     // underscore throws IndexOutOfRangeException here.
-                    String[] str = s.Name.Split('_');
+                    String[] nameParts = s.Name.Split('_');
 
                     SceneObject teleport_dest;
                     screenManager.sceneInterface.ObjectManager.Find(
                         string.Format("TeleportDestination_{0}",
-                        str[1]), false, out teleport_dest);
+                        nameParts[1]), false, out teleport_dest);
 
 
-                    Teleporter t = new Teleporter(s, teleport_dest);
-                    m_Teleporters.Add(t);
+                    m_Teleporters.Add(new Teleporter(s, teleport_dest));
 
 
                 }
@@ -266,18 +260,18 @@ namespace MazeGame
                     // uses Scoreboard_A, opens at a level score of 50 and rotates open. Fewer than
                     // three parts throws here, and a score that isn't an integer makes
                     // Convert.ToInt32 throw FormatException.
-                    String[] str = s.Name.Split('_');
+                    String[] nameParts = s.Name.Split('_');
 
-                    string boardname = str[1];
+                    string boardname = nameParts[1];
 
-                    int scoretoopen = Convert.ToInt32(str[2]);
+                    int scoretoopen = Convert.ToInt32(nameParts[2]);
 
                     GateOpenType opentype = GateOpenType.Translate;
                     // A fourth part other than "R", or no fourth part at all, leaves the gate
                     // translating open.
-                    if (str.Length > 3)
+                    if (nameParts.Length > 3)
                     {
-                        if (str[3] == "R")
+                        if (nameParts[3] == "R")
                         {
                             opentype = GateOpenType.Rotate;
                         }

@@ -22,15 +22,15 @@ namespace MazeGame.Screens
         /// list lookups subtract one.
         /// </summary>
         private int m_SelectedLevel;
-        private Texture2D m_CurrentLevel;
+        private Texture2D m_CurrentLevelImage;
         private Texture2D m_CurrentLevelSecret;
 
 
-        private Texture2D m_PreviousLevel;
+        private Texture2D m_PreviousLevelImage;
         private Texture2D m_PreviousLevelSecret;
 
 
-        private Texture2D m_NextLevel;
+        private Texture2D m_NextLevelImage;
         private Texture2D m_NextLevelSecret;
         private Texture2D m_SecretLocked;
         private Texture2D m_SecretUnlocked;
@@ -78,7 +78,7 @@ namespace MazeGame.Screens
             {
                 // Selected level is one-based, so the previous level sits at index m_SelectedLevel
                 // - 2; for level 3 that is index 1.
-                m_PreviousLevel = m_LevelTextures.ElementAt(m_SelectedLevel - 2);
+                m_PreviousLevelImage = m_LevelTextures.ElementAt(m_SelectedLevel - 2);
                 if (Player.HasSecretBeenUnlockedOnLevel(m_SelectedLevel - 2))
                 {
                     m_PreviousLevelSecret = m_SecretUnlocked;
@@ -90,7 +90,7 @@ namespace MazeGame.Screens
             }
 
    
-            m_CurrentLevel = m_LevelTextures.ElementAt(m_SelectedLevel - 1);
+            m_CurrentLevelImage = m_LevelTextures.ElementAt(m_SelectedLevel - 1);
             if (Player.HasSecretBeenUnlockedOnLevel(m_SelectedLevel - 1))
             {
                 m_CurrentLevelSecret = m_SecretUnlocked;
@@ -105,7 +105,7 @@ namespace MazeGame.Screens
             {
                 // The one-based selected number equals the zero-based index of the next level; for
                 // level 3 that is index 3, i.e. level 4.
-                m_NextLevel = m_LevelTextures.ElementAt(m_SelectedLevel);
+                m_NextLevelImage = m_LevelTextures.ElementAt(m_SelectedLevel);
                 if (Player.HasSecretBeenUnlockedOnLevel(m_SelectedLevel))
                 {
                     m_NextLevelSecret = m_SecretUnlocked;
@@ -184,9 +184,9 @@ namespace MazeGame.Screens
                 SetLevelImages();
                 Vector2 mainLevelImagePosition = new Vector2(StarterGame.Instance.GraphicsDevice.Viewport.Width / 2, 200);
 
-                Vector2 otherLevelPosition1 = new Vector2(StarterGame.Instance.GraphicsDevice.Viewport.Width / 4 - 100, 200);
+                Vector2 previousLevelPosition = new Vector2(StarterGame.Instance.GraphicsDevice.Viewport.Width / 4 - 100, 200);
 
-                Vector2 otherLevelPosition2 = new Vector2(StarterGame.Instance.GraphicsDevice.Viewport.Width/4 * 3 + 100, 200);
+                Vector2 nextLevelPosition = new Vector2(StarterGame.Instance.GraphicsDevice.Viewport.Width/4 * 3 + 100, 200);
 
                 Vector2 previousImagePosition;
                 Vector2 nextImagePosition;
@@ -195,11 +195,11 @@ namespace MazeGame.Screens
                 {
                     // Shifts left by half the 356-wide thumbnail and down 50, so the small image
                     // is centred on its anchor.
-                    previousImagePosition = otherLevelPosition1 - (new Vector2(178, -50));
+                    previousImagePosition = previousLevelPosition - (new Vector2(178, -50));
                     // The gradient is 5 pixels larger on every side (366x210 versus 356x200) to
                     // frame the thumbnail.
                     ScreenManager.SpriteBatch.Draw(TextureManager.Current.Gradient, new Rectangle(Convert.ToInt32(previousImagePosition.X - 5), Convert.ToInt32(previousImagePosition.Y - 5), 366, 210), Color.Gray);
-                    ScreenManager.SpriteBatch.Draw(m_PreviousLevel, new Rectangle(Convert.ToInt32(previousImagePosition.X), Convert.ToInt32(previousImagePosition.Y), 356, 200), Color.Gray);
+                    ScreenManager.SpriteBatch.Draw(m_PreviousLevelImage, new Rectangle(Convert.ToInt32(previousImagePosition.X), Convert.ToInt32(previousImagePosition.Y), 356, 200), Color.Gray);
                     ScreenManager.SpriteBatch.Draw(m_PreviousLevelSecret, new Rectangle(Convert.ToInt32(previousImagePosition.X), Convert.ToInt32(previousImagePosition.Y), 356, 200), Color.Gray);
 
                     // Lock overlay uses the previous level's number; a level is locked in trial
@@ -214,10 +214,10 @@ namespace MazeGame.Screens
 
                 if (m_SelectedLevel != Player.NumberOfLevels)
                 {
-                    nextImagePosition = otherLevelPosition2 - (new Vector2(178, -50));
+                    nextImagePosition = nextLevelPosition - (new Vector2(178, -50));
 
                     ScreenManager.SpriteBatch.Draw(TextureManager.Current.Gradient, new Rectangle(Convert.ToInt32(nextImagePosition.X - 5), Convert.ToInt32(nextImagePosition.Y - 5), 366, 210), Color.Gray);
-                    ScreenManager.SpriteBatch.Draw(m_NextLevel, new Rectangle(Convert.ToInt32(nextImagePosition.X), Convert.ToInt32(nextImagePosition.Y), 356, 200), Color.Gray);
+                    ScreenManager.SpriteBatch.Draw(m_NextLevelImage, new Rectangle(Convert.ToInt32(nextImagePosition.X), Convert.ToInt32(nextImagePosition.Y), 356, 200), Color.Gray);
                     ScreenManager.SpriteBatch.Draw(m_NextLevelSecret, new Rectangle(Convert.ToInt32(nextImagePosition.X), Convert.ToInt32(nextImagePosition.Y), 356, 200), Color.Gray);
 
                     if (Guide.IsTrialMode && m_SelectedLevel + 1 >= Player.TrialLevelLimit)
@@ -230,7 +230,7 @@ namespace MazeGame.Screens
                 // frame adds 10 on each side.
                 Vector2 mainImagePosition   = mainLevelImagePosition - (new Vector2(384, 50));
                 ScreenManager.SpriteBatch.Draw(TextureManager.Current.Gradient, new Rectangle(Convert.ToInt32(mainImagePosition.X - 10), Convert.ToInt32(mainImagePosition.Y - 10), 788, 452), Color.Gray);
-                ScreenManager.SpriteBatch.Draw(m_CurrentLevel, new Rectangle(Convert.ToInt32(mainImagePosition.X), Convert.ToInt32(mainImagePosition.Y), 768, 432), Color.White);
+                ScreenManager.SpriteBatch.Draw(m_CurrentLevelImage, new Rectangle(Convert.ToInt32(mainImagePosition.X), Convert.ToInt32(mainImagePosition.Y), 768, 432), Color.White);
                 ScreenManager.SpriteBatch.Draw(m_CurrentLevelSecret, new Rectangle(Convert.ToInt32(mainImagePosition.X), Convert.ToInt32(mainImagePosition.Y), 768, 432), Color.White);
 
                 // Same trial test LoadLevel uses, so the padlock matches what selecting the level
@@ -269,28 +269,24 @@ namespace MazeGame.Screens
 
                 TextWrapper textWrapper = new TextWrapper(ScreenManager.SpriteBatch, ScreenManager.Font);
 
-                int iconSize = 60;
-                int labelSizeX = 140;
-                Vector2 nextImagePositionTrimmed = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width - 275, ScreenManager.GraphicsDevice.Viewport.Height - 50);
+                Vector2 selectPromptPosition = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width - 275, ScreenManager.GraphicsDevice.Viewport.Height - 50);
 
 
 
-                Rectangle nextImagePositionLabel = new Rectangle(Convert.ToInt32(nextImagePositionTrimmed.X + 5) - labelSizeX / 2, Convert.ToInt32(nextImagePositionTrimmed.Y - 2) - iconSize / 2, labelSizeX, iconSize);
 
 
                 // Button prompts sit 275 and 125 pixels from the right edge and 50 from the
                 // bottom, so they follow the viewport size.
-                textWrapper.DrawTextWithIcon(String.Empty, "Select", (TextureManager.Current.AButton), nextImagePositionTrimmed, Color.Black);
+                textWrapper.DrawTextWithIcon(String.Empty, "Select", TextureManager.Current.AButton, selectPromptPosition, Color.Black);
 
 
 
-                Vector2 prevImagePositionTrimmed = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width - 125, ScreenManager.GraphicsDevice.Viewport.Height - 50);
+                Vector2 backPromptPosition = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width - 125, ScreenManager.GraphicsDevice.Viewport.Height - 50);
 
 
                 
 
-                Rectangle prevImagePositionLabel = new Rectangle(Convert.ToInt32(prevImagePositionTrimmed.X + 5) - labelSizeX / 2, Convert.ToInt32(prevImagePositionTrimmed.Y - 2) - iconSize / 2, labelSizeX, iconSize);
-                textWrapper.DrawTextWithIcon(String.Empty, "Back", (TextureManager.Current.BButton), prevImagePositionTrimmed, Color.Black);
+                textWrapper.DrawTextWithIcon(String.Empty, "Back", TextureManager.Current.BButton, backPromptPosition, Color.Black);
 
             }
           
