@@ -82,14 +82,14 @@ namespace MazeGame
                 // Only objects whose name contains "Block" move the camera. FirstOrDefault on a
                 // struct list returns a default value, so a null ContactObject means there was no
                 // such hit.
-                var seekers = listOfCross.Where(h => h.ContactObject.Name.Contains("Block")).FirstOrDefault();
+                var blockHit = listOfCross.Where(h => h.ContactObject.Name.Contains("Block")).FirstOrDefault();
 
-                if (seekers.ContactObject != null)
+                if (blockHit.ContactObject != null)
                 {
-                    Vector3 normal = LookAtPosition - seekers.ContactPoint;
+                    Vector3 towardLookAt = LookAtPosition - blockHit.ContactPoint;
                     // Puts the camera on the hit point, nudged a tenth of the way back toward the
                     // look-at point so it sits in front of the wall.
-                    CameraLocation = seekers.ContactPoint + normal / 10;
+                    CameraLocation = blockHit.ContactPoint + towardLookAt / 10;
 
                     var distance = Vector3.Distance(CameraLocation, LookAtPosition);
 

@@ -45,11 +45,11 @@ namespace MazeGame
         /// <summary>
         /// The constructor for a booster.
         /// </summary>
-        /// <param name="coinObject"></param>
+        /// <param name="boosterObject"></param>
         /// <param name="manager"></param>
-        public Booster(SceneObject coinObject, ScreenManager manager)
+        public Booster(SceneObject boosterObject, ScreenManager manager)
         {
-            m_PickupSceneObject = coinObject;
+            m_PickupSceneObject = boosterObject;
             // The booster's scene object must use a BEPUCollisionMove, or this cast throws.
             m_PickupPhysicsEntity = ((BEPUCollisionMove)m_PickupSceneObject.CollisionMove).PhysicsComponent.PhysicsEntity as Entity;
             // Add events to the pick up class to find out when the puck up is triggered.
@@ -58,8 +58,7 @@ namespace MazeGame
 
             m_HighlightAmount = new Vector3(m_MaximumEmmisiveAmount, m_MaximumEmmisiveAmount, m_MaximumEmmisiveAmount);
             // Each booster owns one sound instance, so it cannot overlap itself.
-            SoundEffect se = manager.Game.Content.Load<SoundEffect>("Sounds/SoundEffects/Boost");
-            m_Sound = se.CreateInstance();
+            m_Sound = manager.Game.Content.Load<SoundEffect>("Sounds/SoundEffects/Boost").CreateInstance();
             m_FadingOut = true;
         }
 
@@ -94,11 +93,10 @@ namespace MazeGame
 
                 // Only the first mesh is highlighted; a missing mesh or effect ends up in the
                 // empty catch.
-                Effect e = m_PickupSceneObject.RenderableMeshes[0].Effect;
-                BaseMaterialEffect bme = e as BaseMaterialEffect;
-                if (bme != null)
+                BaseMaterialEffect materialEffect = m_PickupSceneObject.RenderableMeshes[0].Effect as BaseMaterialEffect;
+                if (materialEffect != null)
                 {
-                    bme.EmissiveColor = m_HighlightAmount;
+                    materialEffect.EmissiveColor = m_HighlightAmount;
                 }
             }
             catch

@@ -170,14 +170,14 @@ namespace MazeGame
                     {
                         // Goes from 1 down toward 0 over the display time, e.g. 150 of 200 frames
                         // left gives 0.75.
-                        decimal percentage = Convert.ToDecimal(m_TextDisplayTime / m_TextTotalDisplayTime);
+                        decimal percentage = m_TextDisplayTime / m_TextTotalDisplayTime;
 
                         // Height rises as percentage falls: 1 above the robot's base offset at the
                         // start, 4 at the end, so the text floats upward.
-                        Vector3 velocity = Vector3.Up * 4f - new Vector3(0, (float)percentage * 3, 0); //apply upwards vector to this
+                        Vector3 heightOffset = Vector3.Up * 4f - new Vector3(0, (float)percentage * 3, 0); //apply upwards vector to this
 
                         Matrix textWorldMatrix = Matrix.CreateWorld(CollidingRobot.RobotWorldMatrix.Translation +
-                        (Vector3.Up * 3f) + velocity, CollidingRobot.RobotWorldMatrix.Forward, Vector3.Up);
+                        (Vector3.Up * 3f) + heightOffset, CollidingRobot.RobotWorldMatrix.Forward, Vector3.Up);
 
                         // SpriteBatch draws with y pointing down, so y is flipped to keep text
                         // upright in 3D space.

@@ -59,7 +59,6 @@ namespace MazeGame
             m_OpenType = openType;
 
             m_ScoreToOpen = scoreToOpen;
-            float gateHeight = m_SceneObject.WorldBoundingBox.Max.Y - m_SceneObject.WorldBoundingBox.Min.Y;
 
             // Each frame a Translate gate rises 2 units and uses 2 of this budget, so 500 gives
             // 250 frames and 500 units. A rotating gate turns 1 degree per frame and also uses 2,
@@ -114,12 +113,10 @@ namespace MazeGame
                     if (m_AmountToMove > 0)
                     {
                         m_SoundEffect.Play();
-                        Matrix world = m_SceneObject.World;
-
                         Matrix translation = Matrix.CreateTranslation(0, 2, 0);
                         // Pre-multiplying applies the lift in the gate's local space, so it moves
                         // along the gate's own Y axis.
-                        world = translation * m_SceneObject.World;
+                        Matrix world = translation * m_SceneObject.World;
                         m_SceneObject.World = world;
                         m_AmountToMove -= 2;
                     }
@@ -133,11 +130,9 @@ namespace MazeGame
                     if (m_AmountToRotate > 0)
                     {
                         m_SoundEffect.Play();
-                        Matrix world = m_SceneObject.World;
-                        
                         Matrix rotation = Matrix.CreateRotationY(MathHelper.ToRadians(1.0f));
                         // Pre-multiplied, so the swing turns about the gate's local Y axis.
-                        world = rotation * m_SceneObject.World;
+                        Matrix world = rotation * m_SceneObject.World;
                         m_SceneObject.World = world;
                         m_AmountToRotate -= 2;
                     }

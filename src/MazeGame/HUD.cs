@@ -61,16 +61,16 @@ namespace MazeGame
             double height = m_CircleBattery.Height;
             // The fill height is a share of the texture height. For example, a height of 200 at 45
             // percent shows 90 rows. Anything above 100 percent is clamped to the full height.
-            int newht = Convert.ToInt32((height / 100) * percent);
-            if (newht > height)
-                newht = Convert.ToInt32(height);
+            int fillHeight = Convert.ToInt32((height / 100) * percent);
+            if (fillHeight > height)
+                fillHeight = Convert.ToInt32(height);
             // The rotation of 3.1383 radians is close to a half turn around the top-left origin.
             // The sprite therefore lies above and left of this position, and the cropped fill
             // grows upward from it.
             spriteBatch.Draw(m_BatteryBackground, new Vector2(m_HudPosition.X + 202, m_HudPosition.Y + 214), null, Color.White, 3.1383f, Vector2.Zero, m_Scale, SpriteEffects.None, 1f);
 
             //Draw the fill battery in Hud
-            spriteBatch.Draw(m_CircleBattery, new Vector2(m_HudPosition.X + 202, m_HudPosition.Y + 214), new Rectangle(0, 0, m_CircleBattery.Width, newht), Color.White * m_BatteryOpacity, 3.1383f, Vector2.Zero, m_Scale, SpriteEffects.None, 1f);
+            spriteBatch.Draw(m_CircleBattery, new Vector2(m_HudPosition.X + 202, m_HudPosition.Y + 214), new Rectangle(0, 0, m_CircleBattery.Width, fillHeight), Color.White * m_BatteryOpacity, 3.1383f, Vector2.Zero, m_Scale, SpriteEffects.None, 1f);
             //End fill battery
             //End Draw the battery in Hud
 

@@ -52,7 +52,7 @@ namespace MazeGame
 
             // This call also sets m_CommandButtonAction as a side effect, so it must run before
             // anything draws.
-            m_RequiredKeyIcon = this.GetButtonImageDirectory(requiredButton);
+            m_RequiredKeyIcon = this.GetButtonIcon(requiredButton);
 
             // Always false while the constructor runs; setting IsLargeCommand later in an object
             // initializer swaps the background through the setter.
@@ -271,7 +271,7 @@ namespace MazeGame
         /// </summary>
         /// <param name="button"></param>
         /// <returns></returns>
-        public Texture2D GetButtonImageDirectory(Buttons button)
+        public Texture2D GetButtonIcon(Buttons button)
         {
             switch (button)
             {

@@ -40,11 +40,7 @@ namespace MazeGame
                 Hide();
             }
             
-            // then rotate around parent entity forward vector
-            Vector3 WorldForwardDirection = Vector3.Normalize(m_PhysicsEntity.OrientationMatrix.Forward);
-
-            Vector3 FlatDirection = VectorToForward;
-            FlatDirection = new Vector3(VectorToForward.X, 0, VectorToForward.Z);
+            Vector3 FlatDirection = new Vector3(VectorToForward.X, 0, VectorToForward.Z);
             // Placed 2 units below the parent entity and facing the flattened direction, so the
             // pointer only turns about the vertical axis.
             Matrix targetMatrix = Matrix.CreateWorld(
@@ -52,7 +48,7 @@ namespace MazeGame
                 FlatDirection, 
                 Vector3.Up);
 
-            (m_SceneObject).World = Matrix.CreateScale(0.05f) * targetMatrix;
+            m_SceneObject.World = Matrix.CreateScale(0.05f) * targetMatrix;
         }
 
         public void SetParentEntity(BEPUphysics.Entities.Entity parentEntity)

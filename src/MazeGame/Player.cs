@@ -67,10 +67,10 @@ namespace MazeGame
         /// </summary>
         public static void SubmitLevelScore(string levelCode)
         {
-            int colorOffset = Convert.ToInt32(levelCode);
-            colorOffset--;
+            int levelIndex = Convert.ToInt32(levelCode);
+            levelIndex--;
 
-            string levelName = string.Format("Level{0}HighScore", colorOffset);
+            string levelName = string.Format("Level{0}HighScore", levelIndex);
             if (LevelHighScores == null) { LevelHighScores = new Dictionary<string, int>(); }
 
             if (LevelHighScores.ContainsKey(levelName))
@@ -113,10 +113,10 @@ namespace MazeGame
         /// </summary>
         public static void UpdateLevelPlayedAmount(string levelCode)
         {
-            int colorOffset = Convert.ToInt32(levelCode);
-            colorOffset--;
+            int levelIndex = Convert.ToInt32(levelCode);
+            levelIndex--;
 
-            string levelName = string.Format("Level{0}PlayedAmount", colorOffset);
+            string levelName = string.Format("Level{0}PlayedAmount", levelIndex);
             if (LevelPlayedAmounts == null) { LevelPlayedAmounts = new Dictionary<string, int>(); }
 
             if (LevelPlayedAmounts.ContainsKey(levelName))
@@ -239,10 +239,10 @@ namespace MazeGame
         /// </summary>
         public static void CommitSecretObjectState()
         {
-            int colorOffset = CurrentLevel;
-            colorOffset--;
+            int levelIndex = CurrentLevel;
+            levelIndex--;
 
-            string completedLevelName = string.Format("Secret{0}Unlocked", colorOffset);
+            string completedLevelName = string.Format("Secret{0}Unlocked", levelIndex);
 
             if (SecretsUnlocked == null) { SecretsUnlocked = new Dictionary<string, bool>(); }
 
@@ -361,7 +361,7 @@ namespace MazeGame
         /// </summary>
         public static void LoadHighScores()
         {
-            int colorOffset;
+            int levelIndex;
             try
             {
                 if (LevelHighScores == null && !StatsLoaded)
@@ -409,20 +409,20 @@ namespace MazeGame
         {
                         // With no save file, only level 0 starts unlocked, with the same entries
                         // as the file-load path.
-                        for (colorOffset = 0; colorOffset < NumberOfLevels; colorOffset++)
+                        for (levelIndex = 0; levelIndex < NumberOfLevels; levelIndex++)
                         {
-                            if (colorOffset == 0)
+                            if (levelIndex == 0)
                             {
-                                LevelLockStates.Add(string.Format("Level{0}Locked", colorOffset.ToString()), false);
+                                LevelLockStates.Add(string.Format("Level{0}Locked", levelIndex.ToString()), false);
                             }
                             else
                             {
-                                LevelLockStates.Add(string.Format("Level{0}Locked", colorOffset.ToString()), true);
+                                LevelLockStates.Add(string.Format("Level{0}Locked", levelIndex.ToString()), true);
                             }
 
-                            LevelHighScores.Add(string.Format("Level{0}HighScore", colorOffset.ToString()), 0);
-                            LevelPlayedAmounts.Add(string.Format("Level{0}PlayedAmount", colorOffset.ToString()), 0);
-                            SecretsUnlocked.Add(string.Format("Secret{0}Unlocked", colorOffset.ToString()), false);
+                            LevelHighScores.Add(string.Format("Level{0}HighScore", levelIndex.ToString()), 0);
+                            LevelPlayedAmounts.Add(string.Format("Level{0}PlayedAmount", levelIndex.ToString()), 0);
+                            SecretsUnlocked.Add(string.Format("Secret{0}Unlocked", levelIndex.ToString()), false);
                         }
 
                         StatsLoaded = true;
@@ -436,20 +436,20 @@ namespace MazeGame
                 LevelLockStates.Clear();
                 LevelPlayedAmounts.Clear();
                 SecretsUnlocked.Clear();
-                for (colorOffset = 0; colorOffset < NumberOfLevels; colorOffset++)
+                for (levelIndex = 0; levelIndex < NumberOfLevels; levelIndex++)
                 {
-                    if (colorOffset == 0)
+                    if (levelIndex == 0)
                     {
-                        LevelLockStates.Add(string.Format("Level{0}Locked", colorOffset.ToString()), false);
+                        LevelLockStates.Add(string.Format("Level{0}Locked", levelIndex.ToString()), false);
                     }
                     else
                     {
-                        LevelLockStates.Add(string.Format("Level{0}Locked", colorOffset.ToString()), true);
+                        LevelLockStates.Add(string.Format("Level{0}Locked", levelIndex.ToString()), true);
                     }
 
-                    LevelHighScores.Add(string.Format("Level{0}HighScore", colorOffset.ToString()), 0);
-                    LevelPlayedAmounts.Add(string.Format("Level{0}PlayedAmount", colorOffset.ToString()), 0);
-                    SecretsUnlocked.Add(string.Format("Secret{0}Unlocked", colorOffset.ToString()), false);
+                    LevelHighScores.Add(string.Format("Level{0}HighScore", levelIndex.ToString()), 0);
+                    LevelPlayedAmounts.Add(string.Format("Level{0}PlayedAmount", levelIndex.ToString()), 0);
+                    SecretsUnlocked.Add(string.Format("Secret{0}Unlocked", levelIndex.ToString()), false);
                 }
 
                 StatsLoaded = true;

@@ -213,12 +213,12 @@ namespace MazeGame
                     if (m_RobotPhysicsEntity.LinearVelocity.X < MaximumSpeed && m_RobotPhysicsEntity.LinearVelocity.X > -MaximumSpeed && 
                         m_RobotPhysicsEntity.LinearVelocity.Z < MaximumSpeed && m_RobotPhysicsEntity.LinearVelocity.Z > -MaximumSpeed)
                     {
-                        Vector3 direct = m_RobotPhysicsEntity.WorldTransform.Forward;
-                        direct.Normalize();
+                        Vector3 impulse = m_RobotPhysicsEntity.WorldTransform.Forward;
+                        impulse.Normalize();
                         // Impulse is stick Y × 2.5, so a full forward push gives 2.5 and a
                         // negative Y pushes backwards.
-                        direct *= direction.Y * AccelerationFactor;
-                        m_RobotPhysicsEntity.ApplyImpulse(ref position, ref direct);
+                        impulse *= direction.Y * AccelerationFactor;
+                        m_RobotPhysicsEntity.ApplyImpulse(ref position, ref impulse);
                         Vector3 velocity = this.m_RobotPhysicsEntity.LinearVelocity;
                         // No energy is charged while both X and Z velocity stay within ±1 after
                         // the impulse.

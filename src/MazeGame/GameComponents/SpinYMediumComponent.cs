@@ -18,9 +18,9 @@ namespace MazeGame.GameComponents
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // calculate the turn amount
-            float turnSpeed = elapsed * .5f;
+            float turnAmount = elapsed * .5f;
 
-            Matrix world = Matrix.CreateRotationY(turnSpeed);
+            Matrix world = Matrix.CreateRotationY(turnAmount);
 
             // apply movements as a local move
             ParentObject.World = world * ParentObject.World;

@@ -30,8 +30,8 @@ namespace MazeGame.GameComponents
         /// </summary>
         public override void OnUpdate(GameTime gameTime)
         {
-            Matrix translationUp = Matrix.CreateTranslation(new Vector3(0, 1, 0));
-            Matrix translationDown = Matrix.CreateTranslation(new Vector3(0, -1, 0));
+            Matrix translationUp = Matrix.CreateTranslation(Vector3.Up);
+            Matrix translationDown = Matrix.CreateTranslation(Vector3.Down);
 
             if (m_IsMovingDown)
             {
