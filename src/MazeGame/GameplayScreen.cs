@@ -111,7 +111,7 @@ namespace MazeGame
             m_CurrentLevelNumber = selectedLevel;
 
             //all screens transition for 0 seconds and off for .5 seconds
-            TransitionOnTime = TimeSpan.FromSeconds(0.0);
+            TransitionOnTime = TimeSpan.Zero;
             // With no transition-on time, the fade to black in Draw happens only on exit or pause.
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
 
@@ -397,7 +397,6 @@ namespace MazeGame
              // Look up inputs for the active player profile.
              int playerIndex = (int)ControllingPlayer.Value;
 
-             KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
              GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
 
              // The game pauses either if the user presses the pause button, or if
@@ -634,7 +633,7 @@ namespace MazeGame
                 }
                 else
                 {
-                    Vector3 direction = new Vector3();
+                    Vector3 direction = Vector3.Zero;
                     // A raises X and D lowers it, matching the negated stick X above; forward is
                     // +Z, the direction GetViewMatrix looks along.
                     if (currentKeyboardState.IsKeyDown(Keys.W) || currentKeyboardState.IsKeyDown(Keys.Up))
@@ -748,7 +747,7 @@ namespace MazeGame
                     else
                     {
                         // Cleared every frame so the robot stops when K is released.
-                        m_CurrentLevel.Robot.Move(new Vector2(0, 0));
+                        m_CurrentLevel.Robot.Move(Vector2.Zero);
 
                         if (keyboardState.IsKeyDown(Keys.J))
                             m_CurrentLevel.Robot.Turn(-1);
@@ -758,7 +757,7 @@ namespace MazeGame
 
                         if (keyboardState.IsKeyDown(Keys.K))
                         {
-                            m_CurrentLevel.Robot.Move(new Vector2(0, 1));
+                            m_CurrentLevel.Robot.Move(Vector2.UnitY);
                         }
 
                         // Adds a coin on every frame the key is held, not once per press.

@@ -197,13 +197,6 @@ namespace MazeGame
                 //Get the position.
                 Vector3 position = m_RobotPhysicsEntity.WorldTransform.Translation;
 
-                // Get the forward velocity.
-                float currentForwardVelocity = Vector3.Dot(m_RobotPhysicsEntity.WorldTransform.Forward, 
-                    m_RobotPhysicsEntity.LinearVelocity);
-                // Get the sideways velocity.
-                float currentSidewaysVelocity = Vector3.Dot(m_RobotPhysicsEntity.WorldTransform.Left, 
-                    m_RobotPhysicsEntity.LinearVelocity);
-
                 // Dead zone, so stick drift within ±0.2 neither moves the robot nor costs energy.
                 if (direction.Y > 0.2 || direction.Y < -0.2)
                 {
